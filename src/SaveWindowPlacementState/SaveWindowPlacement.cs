@@ -21,6 +21,26 @@ namespace SaveWindowPlacementState
         public RECT normalPosition;
     }
 
+    //座標
+    [StructLayout(LayoutKind.Sequential)]
+    [Serializable()]
+    public struct POINT
+    {
+        public int x;
+        public int y;
+    }
+
+    //矩形
+    [StructLayout(LayoutKind.Sequential)]
+    [Serializable()]
+    public struct RECT
+    {
+        public int left;
+        public int top;
+        public int right;
+        public int bottom;
+    }
+
     //ウィンドウ表示状態の引数
     public enum SW
     {
