@@ -242,7 +242,7 @@ namespace ProTRANS
         }
         
         //ファイルの種類を調べる
-        private string getKind(System.IO.FileInfo info)
+        internal static string getKind(System.IO.FileInfo info)
         {
             // Empty string for any extension not listed; AddCommand only passes files already
             // filtered to these extensions.

@@ -26,5 +26,13 @@ namespace ProTRANS.Properties
             get { return ((string)(this["FsawExtentions"])); }
             set { this["FsawExtentions"] = value; }
         }
+
+        //メインウィンドウの表示位置
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        public global::SaveWindowPlacementState.WINDOWPLACEMENT WindowPlacement
+        {
+            get { return ((global::SaveWindowPlacementState.WINDOWPLACEMENT)(this["WindowPlacement"])); }
+            set { this["WindowPlacement"] = value; }
+        }
     }
 }
