@@ -63,7 +63,7 @@ namespace  ProTRANS
                 }
             }
 
-            return false;
+            return true;
         }
         
     }

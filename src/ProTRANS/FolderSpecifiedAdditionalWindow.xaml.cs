@@ -204,13 +204,22 @@ namespace ProTRANS
             string[] extensions = new string[extColl.Count];
             extColl.CopyTo( extensions, 0 );
             
-            // A missing or inaccessible folder makes EnumerateFiles throw here, and nothing in
-            // this method catches it.
+            // A missing or inaccessible folder makes EnumerateFiles throw here; the message is
+            // shown and the list is left unchanged.
             System.IO.DirectoryInfo info = new System.IO.DirectoryInfo(folderPath);
 
             //文字列の拡張子が一致するファイルだけ取得
-            IEnumerable<FileInfo> files = info.EnumerateFiles("*.*", SearchOption.TopDirectoryOnly)
-                                              .Where(file => extensions.Any(ext => ext == file.Extension.ToLower()));
+            IEnumerable<FileInfo> files;
+            try
+            {
+                files = info.EnumerateFiles("*.*", SearchOption.TopDirectoryOnly)
+                            .Where(file => extensions.Any(ext => ext == file.Extension.ToLower())).ToList();
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                MessageBox.Show(this, ex.Message, Title, MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
 
             //重複の確認
             extColl.Clear();

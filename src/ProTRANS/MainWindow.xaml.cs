@@ -121,6 +121,11 @@ namespace ProTRANS
                     continue;
                 }
                 FileInfo file = new FileInfo(path);
+                //一覧に載せた後でフォルダごと削除されたファイルは追加しない
+                if (!file.Exists)
+                {
+                    continue;
+                }
                 SourceFile sf = new SourceFile();
                 sf.Path = path;
                 sf.Size = Math.Ceiling((double)(file.Length / 1024f)).ToString("N0") + "KB";

@@ -21,7 +21,7 @@ namespace ProTRANS.Tests
             string path = writeResultFile(@"C:\図面\a.jww,C:\図面\a.dxf,a.bmp,1,変換成功");
             ConvertResultFile file = new ConvertResultFile();
 
-            file.ReadFile(path);
+            Assert.True(file.ReadFile(path));
 
             ResultParameters param = (ResultParameters)file.ConvertResults[@"C:\図面\a.jww"];
             Assert.Single(file.ConvertResults);
