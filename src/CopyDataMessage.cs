@@ -36,9 +36,9 @@ public class CopyDataMessage
         /// Fixed at 260 and 64 chars inline, so each INFO has a fixed size and the array can be
         /// sent as one contiguous block; longer strings are truncated.
         /// </summary>
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = (int)260)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
         public String path;
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = (int)64)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]
         public String result;
     }
 

@@ -239,7 +239,7 @@ namespace ProTRANS
                     // Rounded up to whole KB: 1 byte shows "1KB", 2049 bytes shows "3KB", 0 bytes
                     // "0KB". file.Length / 1024f is float division, so the fraction survives for
                     // Math.Ceiling.
-                    p.Size = Math.Ceiling((double)(file.Length / 1024f)).ToString("N0") + "KB" ;
+                    p.Size = Math.Ceiling(file.Length / 1024f).ToString("N0") + "KB" ;
                     p.Kind = getKind(file);
                     selectedPath.Add(p);
                 }
@@ -444,8 +444,6 @@ namespace ProTRANS
             //ドラッグ(左ボタン押下)
             if (e.LeftButton == MouseButtonState.Pressed)
             {
-                UIElement element = this.listViewSelectedPath;
-                Point currentPos = e.GetPosition(element);
                 ListViewItem lvi = (ListViewItem)sender;
                 // Dragging with the button held selects each row the pointer enters; MouseLeave
                 // then trims rows outside the drag rectangle.

@@ -128,7 +128,7 @@ namespace ProTRANS
                 }
                 SourceFile sf = new SourceFile();
                 sf.Path = path;
-                sf.Size = Math.Ceiling((double)(file.Length / 1024f)).ToString("N0") + "KB";
+                sf.Size = Math.Ceiling(file.Length / 1024f).ToString("N0") + "KB";
                 sf.Kind = FolderSpecifiedAdditionalWindow.getKind(file);
                 sf.Status = "未変換";
                 sourceFiles.Add(sf);
